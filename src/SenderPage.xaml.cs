@@ -67,9 +67,8 @@ namespace ContactManagerPro
             }
         }
         /// <summary>
-        /// Filled from the query string in OnNavigatedTo. The send handlers then rewrite these
-        /// fields in place: an unchecked detail becomes null, and a checked one gets a trailing
-        /// newline. A later send on the same page starts from those rewritten values.
+        /// Filled from the query string in OnNavigatedTo. Each send handler works on its own copies:
+        /// an unchecked detail becomes null, and a checked one gets a trailing newline.
         /// </summary>
         String CName = string.Empty;
         String CCompany = string.Empty;
@@ -166,6 +165,8 @@ namespace ContactManagerPro
         /// </summary>
         private void emailAddressButtonTask_Completed(object sender, EmailResult e)
         {
+            // Copies of the contact fields, so that every send starts from the query's values.
+            String CCompany = this.CCompany, CEmail = this.CEmail, CPhone = this.CPhone, CAddress = this.CAddress;
 
             // All code to handle the EmailAddressChooserTask result must be within the Completed event handler 
             if (e.TaskResult == TaskResult.OK)
@@ -313,6 +314,8 @@ namespace ContactManagerPro
         /// </summary>
         private void textButtonTask_Completed(object sender, PhoneNumberResult e)
         {
+            // Copies of the contact fields, so that every send starts from the query's values.
+            String CCompany = this.CCompany, CEmail = this.CEmail, CPhone = this.CPhone, CAddress = this.CAddress;
 
             // All code to handle the PhoneNumberChooserTask result must be within the Completed event handler 
             if (e.TaskResult == TaskResult.OK)
@@ -424,11 +427,12 @@ namespace ContactManagerPro
         }
 
         /// <summary>
-        /// Enter sends to the typed address or number. The detail fields are rewritten before the
-        /// input is checked, so a rejected entry still changes them.
+        /// Enter sends to the typed address or number.
         /// </summary>
         private void inputbox_keydown(object sender, KeyEventArgs e)
         {
+            // Copies of the contact fields, so that every send starts from the query's values.
+            String CCompany = this.CCompany, CEmail = this.CEmail, CPhone = this.CPhone, CAddress = this.CAddress;
             if (e.Key == Key.Enter)
             {
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
