@@ -73,7 +73,8 @@ namespace System.Windows
 
         public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button)
         {
-            Console.WriteLine("== " + caption + " ==");
+            if (caption != "")
+                Console.WriteLine("== " + caption + " ==");
             Console.WriteLine(messageBoxText);
             if (button == MessageBoxButton.OK)
                 return MessageBoxResult.OK;
