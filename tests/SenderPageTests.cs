@@ -14,6 +14,7 @@ public class SenderPageTests
     const string Contact = "&cname=Ann&ccompany=Acme&cemail=ann@acme.example&cphone=5551234&caddress=1%20Main%20St";
     const string Consent = "发送联系人？";
     static readonly string Body = string.Join(Environment.NewLine, "Body:", "Ann", "Acme", "ann@acme.example", "5551234", "1 Main St");
+    static readonly string[] DetailKeys = { "CheckBoxSetting2", "CheckBoxSetting3", "CheckBoxSetting4", "CheckBoxSetting5" };
     static readonly IsolatedStorageSettings Settings = IsolatedStorageSettings.ApplicationSettings;
 
     PhoneApplicationFrame frame;
@@ -69,11 +70,11 @@ public class SenderPageTests
     [Fact]
     public void TheConstructorSeedsMissingDetailKeysToTrue()
     {
-        foreach (string key in new[] { "CheckBoxSetting2", "CheckBoxSetting3", "CheckBoxSetting4", "CheckBoxSetting5" })
+        foreach (string key in DetailKeys)
             Settings.Remove(key);
         Console.SetOut(new StringWriter());
         Open("SendType=email" + Contact);
-        foreach (string key in new[] { "CheckBoxSetting2", "CheckBoxSetting3", "CheckBoxSetting4", "CheckBoxSetting5" })
+        foreach (string key in DetailKeys)
             Assert.Equal(true, Settings[key]);
     }
 
