@@ -115,7 +115,7 @@ public class SenderPageTests
         Details(consent: true);
         string screen = Use("SendType=email" + Contact, "type InputBox bob.example.com", "enter InputBox");
         Assert.Contains("请输入一个有效的邮件地址", screen);
-        Assert.EndsWith("InputBox: " + Environment.NewLine, screen.Substring(0, screen.IndexOf("SearchHeader", screen.IndexOf("请输入"))));
+        Assert.Equal("", ((TextBox)((SenderPage)frame.Content).FindName("InputBox")).Text);
         Assert.DoesNotContain("To:", screen);
 
         foreach (string number in new[] { "555123", "call me" })
