@@ -661,8 +661,8 @@ namespace ContactManagerPro
                 SPAdControl.Children.Remove(adControl);
 
             // Null out the ad control
-            this.Unloaded -= AdControlPage_Unloaded;
-            // Loaded stays attached, and adControl_Loader creates a new control before using this
+            // Both handlers stay attached, so each return to the page gets a new control, and
+            // each leaving takes it out; adControl_Loader creates the control before using this
             // field.
             adControl = null;
 

@@ -21,6 +21,9 @@ namespace Microsoft.Phone.Controls
     {
         public object Content { get; private set; }
 
+        /// <summary>The frame whose page is on the screen, which another screen such as a chooser leaves.</summary>
+        internal static PhoneApplicationFrame Current { get; private set; }
+
         /// <summary>Opens the x:Class of the XAML that the URI names, with the URI's query.</summary>
         public bool Navigate(Uri source)
         {
@@ -36,6 +39,7 @@ namespace Microsoft.Phone.Controls
                         keyValue.Length > 1 ? Uri.UnescapeDataString(keyValue[1]) : "";
                 }
             Content = page;
+            Current = this;
             page.OnNavigatedTo(new NavigationEventArgs());
             page.RaiseLoaded();
             Show();

@@ -1,6 +1,7 @@
 // Stand-in for the Windows Phone runtime: the choosers and launchers of Microsoft.Phone.Tasks, on
 // the console.
 using System;
+using Microsoft.Phone.Controls;
 
 namespace Microsoft.Phone.Tasks
 {
@@ -21,7 +22,10 @@ namespace Microsoft.Phone.Tasks
         public string PhoneNumber { get; internal set; }
     }
 
-    /// <summary>Asks for the chosen contact's detail on one line; an empty line cancels.</summary>
+    /// <summary>
+    /// Asks for the chosen contact's detail on one line; an empty line cancels. The chooser's screen
+    /// leaves the page (Unloaded), and the way back raises Loaded.
+    /// </summary>
     public abstract class ChooserBase<TTaskEventArgs> where TTaskEventArgs : TaskEventArgs, new()
     {
         public event EventHandler<TTaskEventArgs> Completed;
@@ -32,8 +36,11 @@ namespace Microsoft.Phone.Tasks
 
         public void Show()
         {
+            var page = (PhoneApplicationPage)PhoneApplicationFrame.Current?.Content;
+            page?.RaiseUnloaded();
             Console.WriteLine(Asked + " (an empty line cancels):");
             string chosen = Console.ReadLine()?.Trim();
+            page?.RaiseLoaded();
             var result = new TTaskEventArgs { TaskResult = string.IsNullOrEmpty(chosen) ? TaskResult.Cancel : TaskResult.OK };
             if (result.TaskResult == TaskResult.OK)
                 Choose(result, chosen);

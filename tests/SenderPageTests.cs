@@ -164,6 +164,10 @@ public class SenderPageTests
         var strip = (Grid)((SenderPage)frame.Content).FindName("SPAdControl");
         Assert.Empty(strip.Children);
 
+        // Each chooser leaves the page and comes back, and the ad is still taken out each time.
+        Use("SendType=email" + Contact, "tap SearchButton", "", "tap SearchButton", "");
+        Assert.Empty(((Grid)((SenderPage)frame.Content).FindName("SPAdControl")).Children);
+
         Console.SetOut(new StringWriter());
         strip = (Grid)Open("SendType=email" + Contact).FindName("SPAdControl");
         var ad = Assert.IsType<AdControl>(Assert.Single(strip.Children));
