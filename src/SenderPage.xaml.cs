@@ -109,7 +109,7 @@ namespace ContactManagerPro
                     PageTitle.Text = "以文本发送       ";
                     InputHeader.Text = "输入电话号码            ";
                     InputScopeName inputs = new InputScopeName();
-                    inputs.NameValue = InputScopeNameValue.AddressStreet;
+                    inputs.NameValue = InputScopeNameValue.TelephoneNumber;
                     Keyboard.Names.Add(inputs);
                 }
 

@@ -81,7 +81,7 @@ namespace System.Windows.Input
         public Key Key { get; }
     }
 
-    public enum InputScopeNameValue { AddressStreet, EmailSmtpAddress }
+    public enum InputScopeNameValue { EmailSmtpAddress, TelephoneNumber }
 
     public class InputScopeName
     {

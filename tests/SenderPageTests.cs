@@ -48,7 +48,7 @@ public class SenderPageTests
 
     [Theory]
     [InlineData("email", "以邮件发送        ", "输入邮件地址             ", InputScopeNameValue.EmailSmtpAddress)]
-    [InlineData("text", "以文本发送       ", "输入电话号码            ", InputScopeNameValue.AddressStreet)]
+    [InlineData("text", "以文本发送       ", "输入电话号码            ", InputScopeNameValue.TelephoneNumber)]
     public void OpensInTheModeThatTheQueryNames(string sendType, string title, string header, InputScopeNameValue keyboard)
     {
         Console.SetOut(new StringWriter());
