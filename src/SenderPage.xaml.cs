@@ -174,8 +174,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting2"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting2"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting2"].ToString() != value)
                     {
                         CPhone = null;
                     }
@@ -190,8 +190,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting3"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting3"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting3"].ToString() != value)
                     {
                         CEmail = null;
                     }
@@ -203,8 +203,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting4"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting4"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting4"].ToString() != value)
                     {
                         CCompany = null;
                     }
@@ -216,8 +216,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                 "CheckBoxSetting5"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting5"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting5"].ToString() != value)
                     {
                         // The address is last in the body, so it gets no trailing newline.
                         CAddress = null;
@@ -238,8 +238,8 @@ namespace ContactManagerPro
                "CheckBoxSetting"))
                 {
 
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                          "CheckBoxSetting"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                          "CheckBoxSetting"].ToString() != value)
                     {
                         MessageBoxResult result = MessageBox.Show(
                             "单击“确定”，则允许此应用程序发送的个人资料。在设置界面中可关闭此询问。\r\n\r\n汉化:示例译者\r\n示例论坛\r\nhttp://translator.example                                                         ", "发送联系人？       ",
@@ -323,8 +323,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                 "CheckBoxSetting2"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting2"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting2"].ToString() != value)
                     {
                         CPhone = null;
                     }
@@ -337,8 +337,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                 "CheckBoxSetting3"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting3"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting3"].ToString() != value)
                     {
                         CEmail = null;
                     }
@@ -350,8 +350,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                 "CheckBoxSetting4"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting4"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting4"].ToString() != value)
                     {
                         CCompany = null;
                     }
@@ -363,8 +363,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting5"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting5"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting5"].ToString() != value)
                     {
                         CAddress = null;
                     }
@@ -379,8 +379,8 @@ namespace ContactManagerPro
                "CheckBoxSetting"))
                 {
 
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                          "CheckBoxSetting"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                          "CheckBoxSetting"].ToString() != value)
                     {
                         MessageBoxResult result = MessageBox.Show(
                             "单击“确定”，则允许此应用程序发送的个人资料。在设置界面中可关闭此询问。\r\n\r\n汉化:示例译者\r\n示例论坛\r\nhttp://translator.example                                                         ", "发送联系人？       ",
@@ -438,8 +438,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting2"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting2"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting2"].ToString() != value)
                     {
                         CPhone = null;
                     }
@@ -452,8 +452,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting3"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting3"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting3"].ToString() != value)
                     {
                         CEmail = null;
                     }
@@ -465,8 +465,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting4"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting4"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting4"].ToString() != value)
                     {
                         CCompany = null;
                     }
@@ -478,8 +478,8 @@ namespace ContactManagerPro
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                     "CheckBoxSetting5"))
                 {
-                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                    "CheckBoxSetting5"]).ToString() != value)
+                    if (IsolatedStorageSettings.ApplicationSettings[
+                    "CheckBoxSetting5"].ToString() != value)
                     {
                         CAddress = null;
                     }
@@ -505,8 +505,8 @@ namespace ContactManagerPro
                              "CheckBoxSetting"))
                                 {
 
-                                    if (((object)IsolatedStorageSettings.ApplicationSettings[
-                                          "CheckBoxSetting"]).ToString() != value)
+                                    if (IsolatedStorageSettings.ApplicationSettings[
+                                          "CheckBoxSetting"].ToString() != value)
                                     {
                                         MessageBoxResult result = MessageBox.Show(
                                             "单击“确定”，则允许此应用程序发送的个人资料。在设置界面中可关闭此询问。\r\n\r\n汉化:示例译者\r\n示例论坛\r\nhttp://translator.example                                                         ", "发送联系人？       ",
@@ -584,8 +584,8 @@ namespace ContactManagerPro
                            "CheckBoxSetting"))
                             {
 
-                                if (((object)IsolatedStorageSettings.ApplicationSettings[
-                                      "CheckBoxSetting"]).ToString() != value)
+                                if (IsolatedStorageSettings.ApplicationSettings[
+                                      "CheckBoxSetting"].ToString() != value)
                                 {
                                     MessageBoxResult result = MessageBox.Show(
                                         "单击“确定”，则允许此应用程序发送的个人资料。在设置界面中可关闭此询问。\r\n\r\n汉化:示例译者\r\n示例论坛\r\nhttp://translator.example                                                         ", "发送联系人？       ",
