@@ -223,10 +223,9 @@ namespace ContactManagerPro
                         CAddress = null;
                     }
                 }
-                string cemail = e.Email;
                 EmailComposeTask em = new EmailComposeTask();
 
-                em.To = cemail;
+                em.To = e.Email;
                 em.Subject = "Sending Contact: " + CName;
                 // Example: name "Ann", company "Co", e-mail unchecked, phone "555", address "Main
                 // St" gives "Ann\nCo\n555\nMain St". A null field adds nothing to the
@@ -370,11 +369,10 @@ namespace ContactManagerPro
                     }
 
                 }
-                string cemail = e.PhoneNumber;
                 SmsComposeTask t = new SmsComposeTask();
 
                 t.Body = CName + Environment.NewLine + CCompany + CEmail + CPhone + CAddress;
-                t.To = cemail;
+                t.To = e.PhoneNumber;
                 if (IsolatedStorageSettings.ApplicationSettings.Contains(
                "CheckBoxSetting"))
                 {
@@ -490,11 +488,10 @@ namespace ContactManagerPro
                     if (InputBox.Text != null)
                     {
                         string InputString = InputBox.Text;
-                        string InputBinval = "@";
 
                         if (InputString != null)
                         {
-                            if (InputString.Contains(InputBinval))
+                            if (InputString.Contains("@"))
                             {
                                 EmailComposeTask em = new EmailComposeTask();
 
