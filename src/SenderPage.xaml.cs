@@ -556,7 +556,7 @@ namespace ContactManagerPro
                 }
                 if (PageTitle.Text == "以文本发送       ") {
                     string InputString = InputBox.Text;
-                    string InputSum = string.Empty;
+                    string InputError = string.Empty;
                     if (InputString != null)
                     {
                         // Any letter rejects the input, while digits, spaces, '+', '-' and
@@ -565,12 +565,12 @@ namespace ContactManagerPro
                         {
                             if (Char.IsLetter(c))
                             {
-                                InputSum = "Error";
+                                InputError = "Error";
                             }
                         }
 
                         // Needs at least 7 characters: "5551234" passes and "555123" is rejected.
-                        if (InputString.Length > 6 && InputSum != "Error")
+                        if (InputString.Length > 6 && InputError != "Error")
                         {
 
                             SmsComposeTask t = new SmsComposeTask();
